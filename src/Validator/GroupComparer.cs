@@ -1,0 +1,16 @@
+using System;
+using System.Collections.Generic;
+
+namespace Validator
+{
+    public class GroupComparer : IComparer<ISubject>
+    {
+        /// <summary>
+        /// Ordinal order of GroupName under the current culture; a null x.GroupName throws.
+        /// </summary>
+        public int Compare(ISubject x, ISubject y)
+        {
+            return x.GroupName.CompareTo(y.GroupName);
+        }
+    }
+}
