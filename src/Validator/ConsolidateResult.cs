@@ -14,10 +14,10 @@ namespace Validator
         /// </summary>
         public static void StudentResults(string inputFolder, string OutputFolder)
         {
+            inputFolder = Path.GetFullPath(inputFolder);
             var RollNo = Directory.GetDirectories(inputFolder);
-            // The header is appended, not written, so every run adds another header line to an
-            // existing result.csv.
-            File.AppendAllText(Path.Combine(OutputFolder, "result.csv"), "RollNumber,DSNumber,MainFieldCoverage,SubfieldCoverage,ExtraScan,MainFieldCount,SubfieldCount\n");
+            // The header starts result.csv afresh on each run; the rows below are appended.
+            File.WriteAllText(Path.Combine(OutputFolder, "result.csv"), "RollNumber,DSNumber,MainFieldCoverage,SubfieldCoverage,ExtraScan,MainFieldCount,SubfieldCount\n");
             foreach (var rol in RollNo)
             {
                 string rolNo = Path.GetFileName(rol);
@@ -60,12 +60,9 @@ namespace Validator
                 }
             }
         }
-        /// <summary>
-        /// Splits only on '\\', so a path using '/' comes back whole.
-        /// </summary>
         static string GetFileName(string str)//Accepts path and return file name
         {
-            string[] arr = str.Split('\\');
+            string[] arr = str.Split('\\', '/');
             return arr[arr.Length - 1];
         }
     }
