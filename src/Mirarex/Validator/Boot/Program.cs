@@ -9,6 +9,7 @@ namespace Mirarex.Validator.Boot
     {
         private static void Main(string[] args)
         {
+            if (!FrameworkVersionCheck.Check40Installed()) return;
             CopyFilesFromUpdate();
             
             List<string> arguments = ToList(args);
@@ -24,9 +25,7 @@ namespace Mirarex.Validator.Boot
             var allArguments = string.Empty;
             foreach (var arg in arguments)
             {
-                // Arguments are joined with spaces and no quoting, so an argument containing
-                // spaces arrives split.
-                allArguments += arg + " ";
+                allArguments += "\"" + arg + "\" ";
             }
 
             // The child starts in its own folder, so its relative paths resolve there.
@@ -34,8 +33,22 @@ namespace Mirarex.Validator.Boot
             Process.Start(filePath, allArguments);
         }
 
+        /// <summary>
+        /// Copies every file under Update\ into App\ at the same relative path, then removes
+        /// Update\ so the update is applied once.
+        /// </summary>
         public static void CopyFilesFromUpdate()
         {
+            string updatePath = Environment.CurrentDirectory + "\\" + "Update";
+            string appPath = Environment.CurrentDirectory + "\\" + "App";
+            if (!Directory.Exists(updatePath)) return;
+            foreach (string file in Directory.GetFiles(updatePath, "*", SearchOption.AllDirectories))
+            {
+                string target = appPath + file.Substring(updatePath.Length);
+                Directory.CreateDirectory(Path.GetDirectoryName(target));
+                File.Copy(file, target, true);
+            }
+            Directory.Delete(updatePath, true);
         }
 
         private static List<T> ToList<T>(T[] array)
