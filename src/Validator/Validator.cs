@@ -223,7 +223,7 @@ namespace Validator
             // check to the browser.
             if (ignore) return this;
 
-            if (!IsPattern(validatorRegexs[0]))
+            if (Regex.IsMatch(validateObj.ToString(), validatorRegexs[0], RegexOptions.IgnoreCase))
             {
                 Reject(errorMessage);
             }
@@ -420,9 +420,7 @@ namespace Validator
 
             if (ignore) return this;
 
-            // This calls Regex.IsMatch directly instead of IsPattern, so an empty value that is
-            // not required is still tested, and it fails this pattern.
-            if (!Regex.IsMatch(validateObj.ToString(), validatorRegexs[3], RegexOptions.IgnoreCase))
+            if (!IsPattern(validatorRegexs[3]))
             {
                 Reject(errorMessage);
             }
@@ -747,9 +745,7 @@ namespace Validator
             //加入Js验证器数组[用于客户端验证]
             //Json:{ Msg:'xxxx'};
             tempJsonString = new StringBuilder();
-            // The client key here is "QQ", so the browser runs its QQ rule for this field, not a
-            // postcode rule.
-            tempJsonString.Append("QQ:{");
+            tempJsonString.Append("Zip:{");
             tempJsonString.Append(ConvertToJsonElement("Msg", errorMessage));
             tempJsonString.Append("}");
             jsonList.Add(tempJsonString.ToString());
@@ -1050,9 +1046,8 @@ namespace Validator
         /// </summary>
         private string ConvertToJsonElement(string key, string value)
         {
-            // The value is wrapped in single quotes without escaping, so a message or regex
-            // containing ' or \ changes the generated script.
-            return key + ":'" + value + "'";
+            // Backslash and single quote are escaped so the value stays one script string.
+            return key + ":'" + value.Replace("\\", "\\\\").Replace("'", "\\'") + "'";
         }
 
         /// <summary>

@@ -139,8 +139,7 @@ namespace Validator
         /// <returns></returns>
         public int GetErrorCount()
         {
-            // Always returns 0, whatever the validators' state.
-            return default(int);
+            return GetErrorCount("_All");
         }
 
         /// <summary>
@@ -149,7 +148,12 @@ namespace Validator
         /// <returns></returns>
         public int GetErrorCount(string _groupName)
         {
-            return default(int);
+            int count = 0;
+            foreach (ISubject item in this.validatorList)
+            {
+                if (!item.IsPass && (_groupName == "_All" || item.GroupName == _groupName)) count++;
+            }
+            return count;
         }
 
         /// <summary>
@@ -222,6 +226,7 @@ namespace Validator
             renderString.AppendLine("var " + clientValidatorName + "Container={");
 
             // With an empty list, no group is opened, yet the closing "}" below is still appended.
+
             int index = 0;
             int count = validatorList.Count;
             foreach (var item in this.validatorList)
