@@ -225,8 +225,6 @@ namespace Validator
             renderString.AppendLine("BindEvent(window,'onload',InitValidator);");
             renderString.AppendLine("var " + clientValidatorName + "Container={");
 
-            // With an empty list, no group is opened, yet the closing "}" below is still appended.
-
             int index = 0;
             int count = validatorList.Count;
             foreach (var item in this.validatorList)
@@ -252,7 +250,7 @@ namespace Validator
                         renderString.Append(item.JsonString == string.Empty ? "" : ",");
             }
 
-            renderString.Append("}");
+            if (count > 0) renderString.Append("}");
 
             renderString.AppendLine("};");
 
