@@ -78,10 +78,9 @@ MyValidator.Regexs = {
     Email: /^\w+([-+.]\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*$/i
 };
 
-//规则：返回true为通过
+//规则：返回true为通过；只测试表达式的规则在下面由MyValidator.Regexs生成
 MyValidator.Rules = {
     SQL: function (value) { return !MyValidator.Regexs.SQL.test(value); },
-    IP: function (value) { return MyValidator.Regexs.IP.test(value); },
     Length: function (value, rule) { return value.length >= Number(rule.Min) && value.length <= Number(rule.Max); },
     Range: function (value, rule) {
         var parse = rule.Type == 'Date' ? Date.parse : function (text) { return /\d/.test(text) ? Number(text) : NaN; };
@@ -92,23 +91,15 @@ MyValidator.Rules = {
         var target = document.getElementById(rule.To);
         return value == (target ? target.value : rule.To);
     },
-    Chinese: function (value) { return MyValidator.Regexs.Chinese.test(value); },
-    English: function (value) { return MyValidator.Regexs.English.test(value); },
-    Integer: function (value) { return MyValidator.Regexs.Integer.test(value); },
-    Number: function (value) { return MyValidator.Regexs.Number.test(value); },
-    Double: function (value) { return MyValidator.Regexs.Double.test(value); },
-    Currency: function (value) { return MyValidator.Regexs.Currency.test(value); },
-    Email: function (value) { return MyValidator.Regexs.Email.test(value); },
-    URL: function (value) { return MyValidator.Regexs.URL.test(value); },
     Date: function (value) { return !isNaN(Date.parse(value)); },
-    Phone: function (value) { return MyValidator.Regexs.Phone.test(value); },
-    Mobile: function (value) { return MyValidator.Regexs.Mobile.test(value); },
     MobileOrPhone: function (value) { return MyValidator.Regexs.Mobile.test(value) || MyValidator.Regexs.Phone.test(value); },
     QQ: function (value) { return MyValidator.Regexs.Phone.test(value); },
-    Zip: function (value) { return MyValidator.Regexs.Zip.test(value); },
     IdCard: function (value) { return CheckIDCard(value); },
     Custom: function (value, rule) { return new RegExp(rule.RegexStr, 'i').test(value); }
 };
+for (var ruleName in MyValidator.Regexs) {
+    if (!MyValidator.Rules[ruleName]) MyValidator.Rules[ruleName] = (function (regex) { return function (value) { return regex.test(value); }; })(MyValidator.Regexs[ruleName]);
+}
 
 //身份证验证，与服务器端CheckIDCard相同
 function CheckIDCard(id) {
