@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 
@@ -51,7 +52,7 @@ namespace Validator
                         // Column order follows the array from Result.StudentResult: main-field
                         // coverage, sub-field coverage, extra scan, main-field count, sub-field
                         // count.
-                        File.AppendAllText(Path.Combine(OutputFolder, "result.csv"), rolNo + "," + rolwithDS + "," + string.Join(",", strr.Select(p => p.ToString()).ToArray()) + "\n");
+                        File.AppendAllText(Path.Combine(OutputFolder, "result.csv"), rolNo + "," + rolwithDS + "," + string.Join(",", strr.Select(p => p.ToString(CultureInfo.InvariantCulture)).ToArray()) + "\n");
                     }
                     catch (Exception es)
                     {

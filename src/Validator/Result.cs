@@ -1,6 +1,7 @@
 using System;
 using System.Collections.ObjectModel;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Text;
 
@@ -26,6 +27,7 @@ namespace Validator
             {
                 newGraphics1.FillRectangle(color, (int)(site.Xmin - x), (int)(site.Ymin - y), (int)Math.Ceiling(site.Xmax - site.Xmin), (int)Math.Ceiling(site.Ymax - site.Ymin));
             }
+            newGraphics1.Dispose();
             return img1;
         }
         static Bitmap deepCopy(Bitmap source)
@@ -58,6 +60,8 @@ namespace Validator
                     }
                 }
             }
+            newGraphics1.Dispose();
+            first.Dispose();
             return sum;
         }
         /// <summary>
@@ -79,6 +83,8 @@ namespace Validator
                     }
                 }
             }
+            newGraphics1.Dispose();
+            first.Dispose();
             return sum;
         }
         /// <summary>
@@ -106,7 +112,7 @@ namespace Validator
                             {
                                 continue;
                             }
-                            fields.Add(new ShapeModel(Convert.ToDouble(arr[1]), Convert.ToDouble(arr[3]), Convert.ToDouble(arr[2]), Convert.ToDouble(arr[4])));
+                            fields.Add(new ShapeModel(Convert.ToDouble(arr[1], CultureInfo.InvariantCulture), Convert.ToDouble(arr[3], CultureInfo.InvariantCulture), Convert.ToDouble(arr[2], CultureInfo.InvariantCulture), Convert.ToDouble(arr[4], CultureInfo.InvariantCulture)));
                         }
                         catch (Exception es)
                         {
@@ -132,6 +138,8 @@ namespace Validator
             }
             string str = "Result.png";
             img1.Save(str);
+            newGraphics1.Dispose();
+            img1.Dispose();
         }
         /// <summary>
         /// Returns five zeros when no main field is read.
@@ -173,6 +181,12 @@ namespace Validator
                 double Answer = ((double)(CareArea - UnScannedArea) / (double)CareArea) * 100;
                 double SubfieldAnswer = ((double)(CareArea - UnSubfieldArea) / (double)CareArea) * 100;
                 SaveImage(width, height, new Bitmap[] { img1, img2, img3 });
+                img1.Dispose();
+                img2.Dispose();
+                img3.Dispose();
+                blueSolidBrush.Dispose();
+                greenSolidBrush.Dispose();
+                redSolidBrush.Dispose();
                 String consolelog = "";
                 consolelog += "Care area Covered by Main Field%: " + Answer + "\n";
                 consolelog += "Care area Covered by Sub Field%: " + SubfieldAnswer + "\n";
@@ -244,6 +258,12 @@ namespace Validator
                     double Answer = ((double)(CareArea - UnScannedArea) / (double)CareArea) * 100;
                     double SubfieldAnswer = ((double)(CareArea - UnSubfieldArea) / (double)CareArea) * 100;
                     SaveImage(width, height, new Bitmap[] { img1, img2, img3 });
+                    img1.Dispose();
+                    img2.Dispose();
+                    img3.Dispose();
+                    blueSolidBrush.Dispose();
+                    greenSolidBrush.Dispose();
+                    redSolidBrush.Dispose();
                     String consolelog = "";
                     consolelog += "Care area Covered by Main Field%: " + Answer + "\n";
                     consolelog += "Care area Covered by Sub Field%: " + SubfieldAnswer + "\n";

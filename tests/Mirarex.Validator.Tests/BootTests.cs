@@ -32,18 +32,18 @@ namespace Mirarex.Validator.Tests
             return root;
         }
 
-        private static string Launch(string root, string input)
+        private static string Launch(string root, string input, string first = "")
         {
             var environment = new Dictionary<string, string>
             {
                 { "MONO_IOMAP", "all" },
                 { "MONO_REGISTRY_PATH", Path.Combine(root, "registry") },
             };
-            return MonoProcess.Run(root, $"Mirarex.Validator.Boot.exe \"{input}\" \"{root}\"", environment);
+            return MonoProcess.Run(root, $"Mirarex.Validator.Boot.exe {first} \"{input}\" \"{root}\"", environment);
         }
 
         [Fact]
-        public void Applies_the_update_and_starts_the_app_with_its_arguments()
+        public void Applies_the_update_and_starts_the_app_or_the_override_with_its_arguments()
         {
             string root = Layout(true, out string input);
 
@@ -54,6 +54,9 @@ namespace Mirarex.Validator.Tests
             Assert.Equal("new", File.ReadAllText(Path.Combine(root, "App", "notes.txt")));
             Assert.Equal("added", File.ReadAllText(Path.Combine(root, "App", "docs", "added.txt")));
             Assert.False(Directory.Exists(Path.Combine(root, "Update")));
+
+            File.Delete(Path.Combine(root, "result.csv"));
+            Assert.Contains("Result has been generated", Launch(root, input, "-ov:App/Mirarex.Validator.exe"));
         }
 
         [Fact]

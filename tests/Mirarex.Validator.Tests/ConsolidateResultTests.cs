@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Validator;
@@ -22,19 +23,20 @@ namespace Mirarex.Validator.Tests
             string input = Path.Combine(root, "input"), output = Path.Combine(root, "output");
             Directory.CreateDirectory(output);
             string twoFields = "0,0,50,0,50\n1,50,100,50,100\n";
-            WriteDataset(Path.Combine(input, "R1", "DS1"), "0,10,60,10,60\n", twoFields, twoFields + "2,0,25,50,75\n");
-            WriteDataset(Path.Combine(input, "R2", "DS2"), "0,0,50,0,50\n", twoFields, twoFields);
+            WriteDataset(Path.Combine(input, "R1", "DS1"), "0,10.5,60,10,60\n", twoFields, twoFields + "2,0,25,50,75\n");
+            WriteDataset(Path.Combine(input, "R2", "DS2"), "0,0,30,0,30\n", twoFields, twoFields);
             WriteDataset(Path.Combine(input, "R2", "DS3"), "0,0,50,0,50\n", twoFields, null);
             string exe = Path.Combine(MonoProcess.BuildFolder, "Mirarex.Validator.exe");
 
             string printed = MonoProcess.Run(root, $"\"{exe}\" input output");
-            MonoProcess.Run(root, $"\"{exe}\" input output");
+            // The second run reads and writes the same figures under a comma-decimal locale.
+            MonoProcess.Run(root, $"\"{exe}\" input output", new Dictionary<string, string> { { "LANG", "de_DE.UTF-8" } });
 
             Assert.Contains("Result has been generated", printed);
             Assert.Contains("DS3 is not complete", printed);
             string[] lines = File.ReadAllLines(Path.Combine(output, "result.csv"));
             Assert.Equal("RollNumber,DSNumber,MainFieldCoverage,SubfieldCoverage,ExtraScan,MainFieldCount,SubfieldCount", lines[0]);
-            Assert.Equal(new[] { "R1,DS1,68,74,125,2,3", "R2,DS2,100,100,100,2,2" }, lines.Skip(1).OrderBy(l => l));
+            Assert.Equal(new[] { "R1,DS1,68,74,125,2,3", "R2,DS2,100,100,455.555555555556,2,2" }, lines.Skip(1).OrderBy(l => l));
             Assert.True(File.Exists(Path.Combine(root, "Result.png")));
         }
 

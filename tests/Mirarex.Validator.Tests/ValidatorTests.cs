@@ -70,7 +70,7 @@ namespace Mirarex.Validator.Tests
         }
 
         [Fact]
-        public void SQL_Zip_and_Chinese_check_what_they_name()
+        public void SQL_Zip_Chinese_QQ_and_URL_check_what_they_name()
         {
             Assert.True(Validator<string>.Init("plain text").SQL("sql").IsPass);
             Assert.False(Validator<string>.Init("x'; drop table t").SQL("sql").IsPass);
@@ -83,6 +83,10 @@ namespace Mirarex.Validator.Tests
 
             Assert.True(Validator<string>.Init("中文").Chinese("chinese").IsPass);
             Assert.False(Validator<string>.Init("abc").Chinese("chinese").IsPass);
+
+            Assert.True(Validator<string>.Init("10001").QQ("qq").IsPass);
+            Assert.False(Validator<string>.Init("010-12345678").QQ("qq").IsPass);
+            Assert.True(Validator<string>.Init("https://example.com/a?b=1").URL("url").IsPass);
         }
 
         [Fact]

@@ -58,6 +58,7 @@ test('the rules follow the server checks', async () => {
     const window = await page({ txtName: 'secret' });
     const rules = window.MyValidator.Rules;
     assert.ok(rules.SQL('plain text') && !rules.SQL("x'; drop table t"));
+    assert.ok(rules.QQ('10001') && !rules.QQ('010-12345678') && rules.URL('https://example.com/a?b=1'));
     const dates = { Min: '2000-01-01', Max: '2000-12-31', Type: 'Date' };
     assert.ok(rules.Range('2000-06-01', dates) && !rules.Range('2001-06-01', dates) && !rules.Range('soon', dates));
     assert.ok(rules.Repeat('secret', { To: 'txtName' }) && !rules.Repeat('other', { To: 'txtName' }) && rules.Repeat('abc', { To: 'abc' }));

@@ -71,9 +71,10 @@ MyValidator.Regexs = {
     Integer: /^[-\+]?\d+$/i,
     Number: /^\d+$/i,
     Currency: /^\d+(\.\d+)?$/i,
-    URL: /^http:\/\/[A-Za-z0-9]+\.[A-Za-z0-9]+[\/=\?%\-&_~`@[\]\':+!]*([^<>\"\"])*$/i,
+    URL: /^https?:\/\/[A-Za-z0-9]+\.[A-Za-z0-9]+[\/=\?%\-&_~`@[\]\':+!]*([^<>\"\"])*$/i,
     Phone: /^((\(\d{2,3}\))|(\d{3}\-))?(\(0\d{2,3}\)|0\d{2,3}-)?[1-9]\d{6,7}(\-\d{1,4})?$/i,
     Mobile: /^((\(\d{2,3}\))|(\d{3}\-))?1[3|5|8]\d{9}$/i,
+    QQ: /^[1-9]\d{4,10}$/i,
     Zip: /^[1-9]\d{5}$/i,
     Email: /^\w+([-+.]\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*$/i
 };
@@ -93,7 +94,6 @@ MyValidator.Rules = {
     },
     Date: function (value) { return !isNaN(Date.parse(value)); },
     MobileOrPhone: function (value) { return MyValidator.Regexs.Mobile.test(value) || MyValidator.Regexs.Phone.test(value); },
-    QQ: function (value) { return MyValidator.Regexs.Phone.test(value); },
     IdCard: function (value) { return CheckIDCard(value); },
     Custom: function (value, rule) { return new RegExp(rule.RegexStr, 'i').test(value); }
 };

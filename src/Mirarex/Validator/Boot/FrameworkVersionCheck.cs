@@ -40,6 +40,7 @@ namespace Mirarex.Validator.Boot
             RegistryKey clientKey = Registry.LocalMachine.OpenSubKey("Software\\Microsoft\\NET Framework Setup\\NDP\\v4\\Client");
             // Only the key's presence is tested; no version value under it is read.
             if (clientKey == null) return false;
+            clientKey.Close();
             return true;
         }
     }

@@ -18,7 +18,7 @@ namespace Mirarex.Validator.Boot
             // and is not forwarded.
             if (arguments.Count > 0 && arguments[0].StartsWith("-ov:", StringComparison.OrdinalIgnoreCase))
             {
-                filePath = arguments[0].Substring(4);
+                filePath = Path.GetFullPath(arguments[0].Substring(4));
                 arguments.RemoveAt(0);
             }
 
