@@ -3,7 +3,6 @@ using System.Collections.ObjectModel;
 using System.Drawing;
 using System.Globalization;
 using System.IO;
-using System.Text;
 
 namespace Validator
 {
@@ -21,16 +20,16 @@ namespace Validator
         /// </summary>
         static Bitmap GetImage(double x, double y, double width, double height, ObservableCollection<ShapeModel> field, Brush color)
         {
-            Bitmap img1 = new Bitmap((int)width, (int)height);
-            Graphics newGraphics1 = Graphics.FromImage(img1);
-            foreach (ShapeModel site in field)
+            Bitmap image = new Bitmap((int)width, (int)height);
+            Graphics graphics = Graphics.FromImage(image);
+            foreach (ShapeModel shape in field)
             {
-                newGraphics1.FillRectangle(color, (int)(site.Xmin - x), (int)(site.Ymin - y), (int)Math.Ceiling(site.Xmax - site.Xmin), (int)Math.Ceiling(site.Ymax - site.Ymin));
+                graphics.FillRectangle(color, (int)(shape.Xmin - x), (int)(shape.Ymin - y), (int)Math.Ceiling(shape.Xmax - shape.Xmin), (int)Math.Ceiling(shape.Ymax - shape.Ymin));
             }
-            newGraphics1.Dispose();
-            return img1;
+            graphics.Dispose();
+            return image;
         }
-        static Bitmap deepCopy(Bitmap source)
+        static Bitmap DeepCopy(Bitmap source)
         {
             Bitmap dest = new Bitmap(source.Width, source.Height);
             using (Graphics g = Graphics.FromImage(dest))
@@ -38,16 +37,16 @@ namespace Validator
             return dest;
         }
         /// <summary>
-        /// Counts pixels that still hold exactly `color` after `secons` is drawn over `first`.
+        /// Counts pixels that still hold exactly `color` after `second` is drawn over `first`.
         /// These are care-area pixels the second image did not paint over.
         /// </summary>
-        static int GetUnScannedArea(Bitmap first, Bitmap secons, Color color)
+        static int GetUnScannedArea(Bitmap first, Bitmap second, Color color)
         {
             // Draws onto a copy so the caller's care-area bitmap stays unchanged for the next
             // call.
-            first = deepCopy(first); 
-            Graphics newGraphics1 = Graphics.FromImage(first);
-            newGraphics1.DrawImage(secons, 0, 0);
+            first = DeepCopy(first);
+            Graphics graphics = Graphics.FromImage(first);
+            graphics.DrawImage(second, 0, 0);
             int sum = 0;
             for (int h = 0; h < first.Height; h++)
             {
@@ -60,7 +59,7 @@ namespace Validator
                     }
                 }
             }
-            newGraphics1.Dispose();
+            graphics.Dispose();
             first.Dispose();
             return sum;
         }
@@ -70,8 +69,6 @@ namespace Validator
         /// </summary>
         static int GetArea(Bitmap first, Color color)
         {
-            first = (Bitmap)first.Clone();
-            Graphics newGraphics1 = Graphics.FromImage(first);
             int sum = 0;
             for (int h = 0; h < first.Height; h++)
             {
@@ -83,15 +80,13 @@ namespace Validator
                     }
                 }
             }
-            newGraphics1.Dispose();
-            first.Dispose();
             return sum;
         }
         /// <summary>
         /// Rows are id, xmin, xmax, ymin, ymax. The constructor takes xmin, ymin, xmax, ymax, so
         /// columns 1, 3, 2, 4 are passed in that order.
         /// </summary>
-        static void upload(string fileName, bool _isSubField, ObservableCollection<ShapeModel> fields)
+        static void LoadFields(string fileName, ObservableCollection<ShapeModel> fields)
         {
 
             if (File.Exists(fileName))
@@ -99,13 +94,10 @@ namespace Validator
                 using (StreamReader sr = File.OpenText(fileName))
                 {
                     string s = null;
-                    StringBuilder sb = new StringBuilder();
-                    long lineNo = 0;
                     while ((s = sr.ReadLine()) != null)
                     {
                         try
                         {
-                            lineNo++;
                             string[] arr = s.Split(',');
                             // Lines with fewer than five fields are skipped silently.
                             if (arr.Length < 5)
@@ -128,18 +120,17 @@ namespace Validator
         /// Overlays the images in order and saves them as Result.png in the working directory. Each
         /// dataset overwrites the previous file.
         /// </summary>
-        static void SaveImage(double width, double height, Bitmap[] image)
+        static void SaveImage(double width, double height, Bitmap[] images)
         {
-            Bitmap img1 = new Bitmap((int)width, (int)height);
-            Graphics newGraphics1 = Graphics.FromImage(img1);
-            foreach (Bitmap site in image)
+            Bitmap result = new Bitmap((int)width, (int)height);
+            Graphics graphics = Graphics.FromImage(result);
+            foreach (Bitmap layer in images)
             {
-                newGraphics1.DrawImage(site, 0, 0);
+                graphics.DrawImage(layer, 0, 0);
             }
-            string str = "Result.png";
-            img1.Save(str);
-            newGraphics1.Dispose();
-            img1.Dispose();
+            result.Save("Result.png");
+            graphics.Dispose();
+            result.Dispose();
         }
         /// <summary>
         /// Returns five zeros when no main field is read.
@@ -147,17 +138,15 @@ namespace Validator
         public static double[] StudentResult(string CareAreas_path, string MainField_path, string Subfield_path)
         {
             double[] result = new double[5];
-            string[] writeLines = new string[9];
             ObservableCollection<ShapeModel> areas = new ObservableCollection<ShapeModel>();
             ObservableCollection<ShapeModel> mainField = new ObservableCollection<ShapeModel>();
             ObservableCollection<ShapeModel> subField = new ObservableCollection<ShapeModel>();
-            upload(CareAreas_path, false, areas);
-            upload(MainField_path, false, mainField);
-            upload(Subfield_path, false, subField);
+            LoadFields(CareAreas_path, areas);
+            LoadFields(MainField_path, mainField);
+            LoadFields(Subfield_path, subField);
 
             if (mainField.Count != 0)
             {
-                string str = "";
                 // The bounding box assumes the first main field holds the minimum corner and the
                 // last holds the maximum. Rectangles beyond that box are clipped and not counted.
                 double x = mainField[0].Xmin;
@@ -167,40 +156,39 @@ namespace Validator
                 SolidBrush blueSolidBrush = new SolidBrush(Color.FromArgb(128, 0, 0, 255));
                 SolidBrush greenSolidBrush = new SolidBrush(Color.FromArgb(128, 0, 255, 0));
                 SolidBrush redSolidBrush = new SolidBrush(Color.FromArgb(128, 255, 0, 0));
-                Bitmap img1 = GetImage(x, y, width, height, areas, greenSolidBrush);
-                Bitmap img2 = GetImage(x, y, width, height, mainField, redSolidBrush);
-                Bitmap img3 = GetImage(x, y, width, height, subField, blueSolidBrush);
-                int CareArea = GetArea(img1, greenSolidBrush.Color);
-                int subFieldArea = GetArea(img3, blueSolidBrush.Color);
-                int UnScannedArea = GetUnScannedArea(img1, img2, greenSolidBrush.Color);
-                int UnSubfieldArea = GetUnScannedArea(img1, img3, greenSolidBrush.Color);
+                Bitmap careAreaImage = GetImage(x, y, width, height, areas, greenSolidBrush);
+                Bitmap mainFieldImage = GetImage(x, y, width, height, mainField, redSolidBrush);
+                Bitmap subFieldImage = GetImage(x, y, width, height, subField, blueSolidBrush);
+                int CareArea = GetArea(careAreaImage, greenSolidBrush.Color);
+                int subFieldArea = GetArea(subFieldImage, blueSolidBrush.Color);
+                int UnScannedArea = GetUnScannedArea(careAreaImage, mainFieldImage, greenSolidBrush.Color);
+                int UnSubfieldArea = GetUnScannedArea(careAreaImage, subFieldImage, greenSolidBrush.Color);
                 Console.WriteLine(UnScannedArea);
                 Console.WriteLine(UnSubfieldArea);
                 // Example: CareArea 1000 with 50 pixels left green gives 95. With no care-area
                 // pixels this is a double division, which yields NaN and does not throw.
-                double Answer = ((double)(CareArea - UnScannedArea) / (double)CareArea) * 100;
-                double SubfieldAnswer = ((double)(CareArea - UnSubfieldArea) / (double)CareArea) * 100;
-                SaveImage(width, height, new Bitmap[] { img1, img2, img3 });
-                img1.Dispose();
-                img2.Dispose();
-                img3.Dispose();
+                double MainFieldCoverage = (double)(CareArea - UnScannedArea) / CareArea * 100;
+                double SubfieldCoverage = (double)(CareArea - UnSubfieldArea) / CareArea * 100;
+                SaveImage(width, height, new Bitmap[] { careAreaImage, mainFieldImage, subFieldImage });
+                careAreaImage.Dispose();
+                mainFieldImage.Dispose();
+                subFieldImage.Dispose();
                 blueSolidBrush.Dispose();
                 greenSolidBrush.Dispose();
                 redSolidBrush.Dispose();
                 String consolelog = "";
-                consolelog += "Care area Covered by Main Field%: " + Answer + "\n";
-                consolelog += "Care area Covered by Sub Field%: " + SubfieldAnswer + "\n";
+                consolelog += "Care area Covered by Main Field%: " + MainFieldCoverage + "\n";
+                consolelog += "Care area Covered by Sub Field%: " + SubfieldCoverage + "\n";
                 // Example: 1250 sub-field pixels against 1000 care-area pixels gives 25. The value
                 // is logged before being clamped at 0.
-                double ScannedArea = ((double)(subFieldArea - CareArea) / (double)CareArea) * 100;
-                consolelog += "Extra scanned area%: " + ScannedArea + "\n";
-                if (ScannedArea < 0) { ScannedArea = 0; }
+                double ExtraScan = (double)(subFieldArea - CareArea) / CareArea * 100;
+                consolelog += "Extra scanned area%: " + ExtraScan + "\n";
+                if (ExtraScan < 0) { ExtraScan = 0; }
                 consolelog += "Main Field count: " + mainField.Count + "\n";
                 consolelog += "Sub Field count: " + subField.Count + "\n";
-                int mainFieldcount = subField.Count;
-                result[0] = Answer;
-                result[1] = SubfieldAnswer;
-                result[2] = ScannedArea;
+                result[0] = MainFieldCoverage;
+                result[1] = SubfieldCoverage;
+                result[2] = ExtraScan;
                 result[3] = mainField.Count;
                 result[4] = subField.Count;
             }
@@ -232,13 +220,12 @@ namespace Validator
                 ObservableCollection<ShapeModel> areas = new ObservableCollection<ShapeModel>();
                 ObservableCollection<ShapeModel> mainField = new ObservableCollection<ShapeModel>();
                 ObservableCollection<ShapeModel> subField = new ObservableCollection<ShapeModel>();
-                upload(Path.Combine(dir, csvFiles[0]), false, areas);
-                upload(Path.Combine(dir, csvFiles[1]), false, mainField);
-                upload(Path.Combine(dir, csvFiles[2]), false, subField);
+                LoadFields(Path.Combine(dir, csvFiles[0]), areas);
+                LoadFields(Path.Combine(dir, csvFiles[1]), mainField);
+                LoadFields(Path.Combine(dir, csvFiles[2]), subField);
 
                 if (mainField.Count != 0)
                 {
-                    string str = "";
                     double x = mainField[0].Xmin;
                     double y = mainField[0].Ymin;
                     double width = mainField[mainField.Count - 1].Xmax - mainField[0].Xmin;
@@ -246,36 +233,35 @@ namespace Validator
                     SolidBrush blueSolidBrush = new SolidBrush(Color.FromArgb(128, 0, 0, 255));
                     SolidBrush greenSolidBrush = new SolidBrush(Color.FromArgb(128, 0, 255, 0));
                     SolidBrush redSolidBrush = new SolidBrush(Color.FromArgb(128, 255, 0, 0));
-                    Bitmap img1 = GetImage(x, y, width, height, areas, greenSolidBrush);
-                    Bitmap img2 = GetImage(x, y, width, height, mainField, redSolidBrush);
-                    Bitmap img3 = GetImage(x, y, width, height, subField, blueSolidBrush);
-                    int CareArea = GetArea(img1, greenSolidBrush.Color);
-                    int subFieldArea = GetArea(img3, blueSolidBrush.Color);
-                    int UnScannedArea = GetUnScannedArea(img1, img2, greenSolidBrush.Color);
-                    int UnSubfieldArea = GetUnScannedArea(img1, img3, greenSolidBrush.Color);
+                    Bitmap careAreaImage = GetImage(x, y, width, height, areas, greenSolidBrush);
+                    Bitmap mainFieldImage = GetImage(x, y, width, height, mainField, redSolidBrush);
+                    Bitmap subFieldImage = GetImage(x, y, width, height, subField, blueSolidBrush);
+                    int CareArea = GetArea(careAreaImage, greenSolidBrush.Color);
+                    int subFieldArea = GetArea(subFieldImage, blueSolidBrush.Color);
+                    int UnScannedArea = GetUnScannedArea(careAreaImage, mainFieldImage, greenSolidBrush.Color);
+                    int UnSubfieldArea = GetUnScannedArea(careAreaImage, subFieldImage, greenSolidBrush.Color);
                     Console.WriteLine(UnScannedArea);
                     Console.WriteLine(UnSubfieldArea);
-                    double Answer = ((double)(CareArea - UnScannedArea) / (double)CareArea) * 100;
-                    double SubfieldAnswer = ((double)(CareArea - UnSubfieldArea) / (double)CareArea) * 100;
-                    SaveImage(width, height, new Bitmap[] { img1, img2, img3 });
-                    img1.Dispose();
-                    img2.Dispose();
-                    img3.Dispose();
+                    double MainFieldCoverage = (double)(CareArea - UnScannedArea) / CareArea * 100;
+                    double SubfieldCoverage = (double)(CareArea - UnSubfieldArea) / CareArea * 100;
+                    SaveImage(width, height, new Bitmap[] { careAreaImage, mainFieldImage, subFieldImage });
+                    careAreaImage.Dispose();
+                    mainFieldImage.Dispose();
+                    subFieldImage.Dispose();
                     blueSolidBrush.Dispose();
                     greenSolidBrush.Dispose();
                     redSolidBrush.Dispose();
                     String consolelog = "";
-                    consolelog += "Care area Covered by Main Field%: " + Answer + "\n";
-                    consolelog += "Care area Covered by Sub Field%: " + SubfieldAnswer + "\n";
-                    double ScannedArea = ((double)(subFieldArea - CareArea) / (double)CareArea) * 100;
-                    consolelog += "Extra scanned area%: " + ScannedArea + "\n";
-                    if (ScannedArea < 0) { ScannedArea = 0; }
+                    consolelog += "Care area Covered by Main Field%: " + MainFieldCoverage + "\n";
+                    consolelog += "Care area Covered by Sub Field%: " + SubfieldCoverage + "\n";
+                    double ExtraScan = (double)(subFieldArea - CareArea) / CareArea * 100;
+                    consolelog += "Extra scanned area%: " + ExtraScan + "\n";
+                    if (ExtraScan < 0) { ExtraScan = 0; }
                     consolelog += "Main Field count: " + mainField.Count + "\n";
                     consolelog += "Sub Field count: " + subField.Count + "\n";
-                    int mainFieldcount = subField.Count;
                     // Columns are the dataset index followed by the same five values StudentResult
                     // returns.
-                    writeLines[i] = $"{i + 1},{Answer},{SubfieldAnswer},{ScannedArea},{mainField.Count},{subField.Count}";
+                    writeLines[i] = $"{i + 1},{MainFieldCoverage},{SubfieldCoverage},{ExtraScan},{mainField.Count},{subField.Count}";
                     Console.WriteLine(writeLines[i]);
                     i++;
                 }
