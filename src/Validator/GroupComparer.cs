@@ -6,7 +6,7 @@ namespace Validator
     public class GroupComparer : IComparer<ISubject>
     {
         /// <summary>
-        /// Ordinal order of GroupName under the current culture; a null x.GroupName throws.
+        /// Order of GroupName under the current culture; a null x.GroupName throws.
         /// </summary>
         public int Compare(ISubject x, ISubject y)
         {

@@ -394,7 +394,7 @@ namespace Validator
             // This check only adds a client fragment; the server never compares the value to the
             // target.
             tempJsonString.Append("Repeat:{");
-            tempJsonString.Append(ConvertToJsonElement("To", to.ToString()));
+            tempJsonString.Append(ConvertToJsonElement("To", to));
             tempJsonString.Append(",");
             tempJsonString.Append(ConvertToJsonElement("Msg", errorMessage));
             tempJsonString.Append("}");
@@ -984,7 +984,6 @@ namespace Validator
                 jsonList.Add(ConvertToJsonElement("ErrorID", _errorContainerID));
             }
 
-            customErrorID = _errorContainerID;
             if(!string.IsNullOrEmpty(_tipHTML)) jsonList.Add(ConvertToJsonElement("Tip", _tipHTML));
 
             //加入非必须验证
@@ -1012,13 +1011,13 @@ namespace Validator
         /// <summary>
         /// 条件返回值
         /// </summary>
-        /// <param name="defautlValue">条件为false返回值</param>
+        /// <param name="defaultValue">条件为false返回值</param>
         /// <returns></returns>
-        public T Retrun(T defautlValue)
+        public T Retrun(T defaultValue)
         {
             // Returns the value only if no check rejected it; otherwise returns the fallback,
             // default(T) for the no-argument overload.
-            return isPass ? validateObj : defautlValue;
+            return isPass ? validateObj : defaultValue;
         }
 
         #region static operater

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.Web.UI;
 using System.Web;
-using System.Web.Security;
 using System.Security.Permissions;
 
 namespace Validator
@@ -180,7 +179,7 @@ namespace Validator
         private FormOrHeader GetRegisterRegion()
         {
             // Requires the current handler to be a Page; otherwise the cast throws.
-            cPage = (System.Web.UI.Page)HttpContext.Current.Handler;
+            cPage = (Page)HttpContext.Current.Handler;
             //如果存在Header标签则写入到Header
             if (cPage.Header != null)
             {
@@ -261,7 +260,7 @@ namespace Validator
             LiteralControl iconControl = new LiteralControl(
                 string.Format(tempHtml, cPage.ClientScript.GetWebResourceUrl(this.GetType(), "Validator.Resources.icons.gif")));
             // AddAt(2) assumes the page already has at least two controls; otherwise it throws.
-            cPage.Page.Controls.AddAt(2, iconControl);
+            cPage.Controls.AddAt(2, iconControl);
 
             //css
             string cssTempHtml = "<link rel='stylesheet' text='text/css' href='{0}' />";
